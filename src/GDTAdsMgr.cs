@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class GDTAdsMgr : MonoSingleton<GDTAdsMgr>
+public class GDTAdsMgr : Singleton<GDTAdsMgr>
 {
     private string appId;
     private string bannerAdId;
@@ -18,7 +18,7 @@ public class GDTAdsMgr : MonoSingleton<GDTAdsMgr>
 	{
 		base.Awake();
 		// Init runs through OnSingletonInit on the instance.
-		MonoSingleton<GDTAdsMgr>.Instance.OnSingletonInit();
+		Singleton<GDTAdsMgr>.Instance.OnSingletonInit();
 	}
 
 	protected override void OnSingletonInit()

@@ -75,12 +75,12 @@ public class GameManager : Singleton<GameManager>
         SetLevelBulletCount(PlayerController.Instance.gun.GetComponent<Gun>().bulletCount);
         
 
-        // Only paths whose child Obstacle has type Obstacle are counted. Every path needs an
+        // Only paths whose child Obstacle has type Positive are counted. Every path needs an
         // Obstacle child, or GetComponentInChildren gives null here.
         ObstacleCount = 0;
         foreach (var item in currentLevel.paths)
         {
-            if (item.GetComponentInChildren<Obstacle>().type == ObstacleType.Obstacle)
+            if (item.GetComponentInChildren<Obstacle>().type == ObstacleType.Positive)
             {
                 ObstacleCount++;
             }

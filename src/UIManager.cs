@@ -34,6 +34,7 @@ public class UIManager : Singleton<UIManager>
     public Text timeText;
 
     public bool StartRandomGun;
+    Coroutine countdown;
 
     /// <summary>
     /// Number of stage slots shown at once; StageCount needs at least this many children.
@@ -126,7 +127,7 @@ public class UIManager : Singleton<UIManager>
         GetRewardPanel.gameObject.SetActive(true);
         Singleton<PlayerController>.Instance.HideGun();
         bulletBox.gameObject.SetActive(false);
-        StartCoroutine(Countdown());
+        countdown = StartCoroutine(Countdown());
     }
 
 
@@ -332,25 +333,27 @@ public class UIManager : Singleton<UIManager>
     }
 
     /// <summary>
-    /// Only hides the panel; the Countdown coroutine keeps running.
+    /// Hides the panel and stops the Countdown coroutine.
     /// </summary>
     public void StopCountDown()
     {
         GetRewardPanel.gameObject.SetActive(false);
+        StopCoroutine(countdown);
     }
 
     public void ShowLeaderBoard()
     {
-
+        Social.ReportScore(Singleton<GameManager>.Instance.maxScore, "YOUR_LEADERBOARD_ID", success => { });
+        Social.ShowLeaderboardUI();
     }
 
     public void OnRateButtonClick()
     {
-
+        Application.OpenURL(Singleton<ShareAndRate>.Instance.RateUrl);
     }
 
     public void OnShareButtonClick()
     {
-
+        Application.OpenURL(Singleton<ShareAndRate>.Instance.ShareUrl + System.Uri.EscapeDataString(Singleton<ShareAndRate>.Instance.defultTxt));
     }
 }
