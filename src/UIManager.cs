@@ -34,7 +34,6 @@ public class UIManager : Singleton<UIManager>
     public Text timeText;
 
     public bool StartRandomGun;
-    Coroutine countdown;
 
     /// <summary>
     /// Number of stage slots shown at once; StageCount needs at least this many children.
@@ -127,7 +126,7 @@ public class UIManager : Singleton<UIManager>
         GetRewardPanel.gameObject.SetActive(true);
         Singleton<PlayerController>.Instance.HideGun();
         bulletBox.gameObject.SetActive(false);
-        countdown = StartCoroutine(Countdown());
+        StartCoroutine(Countdown());
     }
 
 
@@ -333,12 +332,12 @@ public class UIManager : Singleton<UIManager>
     }
 
     /// <summary>
-    /// Hides the panel and stops the Countdown coroutine.
+    /// Hides the panel and stops every Countdown coroutine (each shot's bullet check may open it).
     /// </summary>
     public void StopCountDown()
     {
         GetRewardPanel.gameObject.SetActive(false);
-        StopCoroutine(countdown);
+        StopAllCoroutines();
     }
 
     public void ShowLeaderBoard()
