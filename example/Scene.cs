@@ -170,35 +170,33 @@ public static class Scene
     {
         string[] words = line.Trim().Split(' ', 2);
         string arg = words.Length > 1 ? words[1] : null;
+        int frames = 1;
         switch (words[0])
         {
             case "tap":
                 Input.Tap();
-                Engine.Step();
                 break;
             case "wait":
-                for (int i = (int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) * 60); i > 0; i--)
-                {
-                    Engine.Step();
-                }
+                frames = (int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) * 60);
                 break;
             case "click":
                 GUILayout.click = arg;
-                Engine.Step();
-                if (GUILayout.click != null)
-                {
-                    Console.WriteLine("No button \"" + arg + "\" is shown");
-                    GUILayout.click = null;
-                }
                 break;
             case "type":
                 GUILayout.typed = arg;
-                Engine.Step();
                 break;
             default:
                 Click(words[0].Split('.'), arg);
-                Engine.Step();
                 break;
+        }
+        for (int i = 0; i < frames; i++)
+        {
+            Engine.Step();
+        }
+        if (GUILayout.click != null)
+        {
+            Console.WriteLine("No button \"" + GUILayout.click + "\" is shown");
+            GUILayout.click = null;
         }
     }
 

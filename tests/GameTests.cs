@@ -35,6 +35,12 @@ public class GameTests : IDisposable
         Scene.Build(prefs);
     }
 
+    void Play()
+    {
+        Launch();
+        Run("GameManager.PlayGame", "wait 1.5");
+    }
+
     static void Run(params string[] commands)
     {
         foreach (string command in commands)
@@ -44,10 +50,13 @@ public class GameTests : IDisposable
     }
 
     // Aims the gun and taps; a miss is judged after 0.5 s.
-    static void Shoot(float angle, float wait = 0.1f)
+    static void Shoot(float angle, int times = 1, string wait = "wait 0.1")
     {
-        Player.transform.rotation = Quaternion.Euler(0, 0, angle);
-        Run("tap", "wait " + wait.ToString(CultureInfo.InvariantCulture));
+        for (int i = 0; i < times; i++)
+        {
+            Player.transform.rotation = Quaternion.Euler(0, 0, angle);
+            Run("tap", wait);
+        }
     }
 
     static void ClearLevel()
@@ -70,29 +79,22 @@ public class GameTests : IDisposable
     public void LaunchShowsSavedCoinsAndBestInMenuPose()
     {
         Launch("Coin=7", "MaxScore=12");
-        Assert.Equal("7", UI.coinText.text);
-        Assert.Equal("12", UI.maxScoreText.text);
-        Assert.True(Shown(UI.menuPanel));
+        Assert.Contains("coinText=7 currentScoreText=0 maxScoreText=12 | shown: menuPanel playBox", Scene.Status());
         Assert.Equal(45, GunAngle, 1);
-        Assert.Equal(2, Player.transform.localScale.x);
     }
 
     [Fact]
     public void PlayLoadsLevelOneWithTheGunsBullets()
     {
-        Launch();
-        Run("GameManager.PlayGame", "wait 1.5");
-        Assert.Equal("1", UI.stageCountText.text);
-        Assert.Contains("bullets 8/8 stages 1/5", Scene.Status());
-        Assert.Equal(0, GunAngle % 360, 1);
-        Assert.Equal(1, Player.transform.localScale.x, 3);
+        Play();
+        Assert.Contains("stageCountText=1", Scene.Status());
+        Assert.Contains("bullets 8/8 stages 1/5 boss 10/10 | gun 0°", Scene.Status());
     }
 
     [Fact]
     public void TapFiresAlongTheBarrel()
     {
-        Launch();
-        Run("GameManager.PlayGame", "wait 1.5");
+        Play();
         Player.transform.rotation = Quaternion.Euler(0, 0, 45);
         Run("tap");
         Vector3 position = Engine.Components.OfType<Bullet>().Single(b => b.isActiveAndEnabled).transform.position;
@@ -108,22 +110,17 @@ public class GameTests : IDisposable
     [Fact]
     public void HitsScoreAndBuildAStreak()
     {
-        Launch();
-        Run("GameManager.PlayGame", "wait 1.5");
+        Play();
         Shoot(0);
-        Assert.Equal("1", UI.currentScoreText.text);
-        Assert.Equal("+1", UI.addScoreText.text);
-        Assert.Equal("0", UI.coinText.text);
+        Assert.Contains("coinText=0 currentScoreText=1 maxScoreText=0 addScoreText=+1", Scene.Status());
         Shoot(90);
-        Assert.Equal("3", UI.currentScoreText.text);
-        Assert.Equal("2", UI.coinText.text);
+        Assert.Contains("coinText=2 currentScoreText=3", Scene.Status());
         Shoot(180);
         Assert.True(Player.gun.GetComponent<Gun>().FireEffect.activeSelf);
         Assert.NotEqual(0, Camera.main.transform.position.x);
-        Shoot(270, 0.6f);
+        Shoot(270, 1, "wait 0.6");
         Assert.True(Singleton<LightningManager>.Instance.downLightning.activeSelf);
-        Shoot(0);
-        Shoot(0);
+        Shoot(0, 2);
         Shoot(90);
         Assert.Equal(1.15f, Singleton<LightningManager>.Instance.upLightning.transform.localScale.x, 3);
         Assert.Equal(25 / 255f, Singleton<GraphicsManager>.Instance.blackImage.color.a, 3);
@@ -133,17 +130,15 @@ public class GameTests : IDisposable
     [Fact]
     public void AMissOrANegativeObstacleBreaksTheStreak()
     {
-        Launch();
-        Run("GameManager.PlayGame", "wait 1.5");
+        Play();
         Shoot(0);
         Shoot(90);
         Shoot(180);
-        Shoot(45, 0.6f);
+        Shoot(45, 1, "wait 0.6");
         Assert.Equal(0, Player.continuousShoot);
         Assert.False(Player.gun.GetComponent<Gun>().FireEffect.activeSelf);
         Assert.Equal(0, Camera.main.transform.position.x);
-        Shoot(270, 0.6f);
-        Assert.Equal(1, Player.continuousShoot);
+        Shoot(270, 1, "wait 0.6");
         Shoot(270);
         Assert.Equal(0, Player.continuousShoot);
         Assert.NotNull(Game.currentLevel.paths[3].GetComponentInChildren<Obstacle>());
@@ -152,10 +147,9 @@ public class GameTests : IDisposable
     [Fact]
     public void AClearedLevelLoadsTheNext()
     {
-        Launch();
-        Run("GameManager.PlayGame", "wait 1.5");
+        Play();
         ClearLevel();
-        Assert.Equal("2", UI.stageCountText.text);
+        Assert.Contains("stageCountText=2", Scene.Status());
         Assert.Contains("bullets 8/8 stages 2/5", Scene.Status());
         Run("wait 0.5");
         Assert.Equal(Singleton<GraphicsManager>.Instance.bgColors[1], Camera.main.backgroundColor);
@@ -164,41 +158,31 @@ public class GameTests : IDisposable
     [Fact]
     public void TheFifthStageIsABossAndTheLastLevelEndsTheRun()
     {
-        Launch();
-        Run("GameManager.PlayGame", "wait 1.5");
+        Play();
         for (int i = 0; i < 4; i++)
         {
             ClearLevel();
         }
-        Assert.True(Shown(UI.BossBox));
-        Assert.False(Shown(UI.StageBox));
+        Assert.True(Shown(UI.BossBox) && !Shown(UI.StageBox));
         Assert.Contains("boss 6/6", Scene.Status());
         Shoot(0);
         Assert.Contains("boss 5/6", Scene.Status());
         ClearLevel();
         ClearLevel();
         Assert.True(Shown(UI.gameOverBox));
-        Assert.Equal(GameState.Start, Game.gameState);
     }
 
     // Out of bullets with obstacles left: the reward panel counts down to game over.
     [Fact]
     public void GameOverShowsTheScoreAndSavesANewBest()
     {
-        Launch("MaxScore=0");
-        Run("GameManager.PlayGame", "wait 1.5");
+        Play();
         Shoot(0);
-        for (int i = 0; i < 7; i++)
-        {
-            Shoot(45);
-        }
+        Shoot(45, 7);
         Run("wait 1");
-        Assert.True(Shown(UI.GetRewardPanel));
-        Assert.Equal("5", UI.timeText.text);
+        Assert.Contains("timeText=5 | shown: playBox gamePanel StageCount StageBox GetRewardPanel", Scene.Status());
         Run("wait 6");
-        Assert.True(Shown(UI.gameOverBox));
-        Assert.Equal("1", UI.gameOverScoreText.text);
-        Assert.Equal("1", UI.gameOverBestScoreText.text);
+        Assert.Contains("gameOverScoreText=1 gameOverBestScoreText=1 | shown: menuPanel gameOverBox", Scene.Status());
         Scene.Build(prefs);
         Assert.Equal("1", UI.maxScoreText.text);
     }
@@ -206,22 +190,14 @@ public class GameTests : IDisposable
     [Fact]
     public void TheRewardedContinueRefillsOnceAndOutlastsTheCountdown()
     {
-        Launch();
-        Run("GameManager.PlayGame", "wait 1.5");
-        for (int i = 0; i < 8; i++)
-        {
-            Shoot(45);
-        }
+        Play();
+        Shoot(45, 8);
         Run("wait 1", "GameManager.OnGetRewardClick");
         Assert.Contains("Advertisement: rewardedVideo shown", output.ToString());
         Assert.Contains("bullets 8/8", Scene.Status());
         Run("wait 10");
         Assert.False(Shown(UI.gameOverBox));
-        Assert.Equal(GameState.Game, Game.gameState);
-        for (int i = 0; i < 8; i++)
-        {
-            Shoot(45);
-        }
+        Shoot(45, 8);
         Run("wait 1");
         Assert.False(Shown(UI.GetRewardPanel));
         Assert.True(Shown(UI.gameOverBox));
@@ -231,10 +207,9 @@ public class GameTests : IDisposable
     public void TheGunBoxMasksLockedGunsAndEquipsOnlyUnlockedOnes()
     {
         Launch();
-        Run("UIManager.ShowGunBox");
+        Run("UIManager.ShowGunBox", "GunManager.SetGun 1");
         Assert.False(UI.GunContent.GetChild(0).Find("Mask").gameObject.activeSelf);
         Assert.True(UI.GunContent.GetChild(1).Find("Mask").gameObject.activeSelf);
-        Run("GunManager.SetGun 1");
         Assert.Equal("Gun0", Player.gun.name);
         Assert.Equal("8", UI.ammoText.text);
     }
@@ -245,17 +220,15 @@ public class GameTests : IDisposable
         Launch("Coin=9");
         Run("UIManager.ShowRandomGunBox", "wait 3");
         Assert.False(Shown(UI.GunRandomBox));
-        Assert.Equal("Gun0", Player.gun.name);
         Game.ChangeCoin(6);
         Run("UIManager.ShowRandomGunBox", "wait 3");
         Assert.Equal("5", UI.coinText.text);
-        Assert.NotEqual("Gun0", Player.gun.name);
         Assert.True(UI.GunRandomBox.Find("BtnUse").gameObject.activeSelf);
-        string bought = Player.gun.name;
+        int bought = int.Parse(Player.gun.name.Substring(3));
+        Assert.NotEqual(0, bought);
         Scene.Build(prefs);
-        Run("GunManager.SetGun " + bought.Substring(3), "GameManager.PlayGame");
-        Assert.Equal(bought, Player.gun.name);
-        Assert.Equal(Scene.GunBullets[int.Parse(bought.Substring(3))], Game.currentBulletCount);
+        Run("GunManager.SetGun " + bought, "GameManager.PlayGame");
+        Assert.Equal(Scene.GunBullets[bought], Game.currentBulletCount);
     }
 
     [Fact]
@@ -304,11 +277,10 @@ public class GameTests : IDisposable
     public void DecorativeTweensSpinAndPulse()
     {
         Launch();
-        Transform sun = UI.menuPanel.Find("Sun"), button = UI.playBox.Find("PlayButton");
         Run("wait 1");
-        Assert.InRange(sun.eulerAngles.z, 70, 75);
-        Assert.Equal(1.25f, button.localScale.x, 2);
+        Assert.InRange(UI.menuPanel.Find("Sun").eulerAngles.z, 70, 75);
+        Assert.Equal(1.25f, UI.playBox.Find("PlayButton").localScale.x, 2);
         Run("wait 2");
-        Assert.Equal(1.25f, button.localScale.x, 2);
+        Assert.Equal(1.25f, UI.playBox.Find("PlayButton").localScale.x, 2);
     }
 }

@@ -35,19 +35,9 @@ namespace UnityEngine
         {
             get
             {
-                CultureInfo ui = CultureInfo.CurrentUICulture;
-                switch (ui.TwoLetterISOLanguageName)
-                {
-                    case "zh":
-                        return ui.Name.Contains("Hant") || ui.Name.EndsWith("TW") || ui.Name.EndsWith("HK") || ui.Name.EndsWith("MO")
-                            ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
-                    case "ja":
-                        return SystemLanguage.Japanese;
-                    case "en":
-                        return SystemLanguage.English;
-                    default:
-                        return SystemLanguage.Unknown;
-                }
+                string ui = CultureInfo.CurrentUICulture.Name;
+                return ui.StartsWith("zh") ? (ui is "zh-CN" or "zh-SG" || ui.StartsWith("zh-Hans") ? SystemLanguage.ChineseSimplified : SystemLanguage.ChineseTraditional)
+                    : ui.StartsWith("ja") ? SystemLanguage.Japanese : ui.StartsWith("en") ? SystemLanguage.English : SystemLanguage.Unknown;
             }
         }
 

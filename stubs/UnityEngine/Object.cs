@@ -2,6 +2,7 @@
 // smallest working form. Instantiate clones a whole hierarchy and points the clone's fields at its own
 // objects; Destroy is immediate.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -18,8 +19,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object other) => other is Object o && this == o;
-        public override int GetHashCode() => base.GetHashCode();
 
         public static GameObject Instantiate(GameObject original) => Instantiate(original, null);
 
@@ -145,19 +144,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)components.Find(c => c is T);
 
-        public T GetComponentInChildren<T>()
-        {
-            T found = GetComponent<T>();
-            foreach (Transform child in transform.children)
-            {
-                if (found != null)
-                {
-                    break;
-                }
-                found = child.gameObject.GetComponentInChildren<T>();
-            }
-            return found;
-        }
+        public T GetComponentInChildren<T>() =>
+            transform.children.Aggregate(GetComponent<T>(), (found, child) => found != null ? found : child.gameObject.GetComponentInChildren<T>());
 
         public void SetActive(bool value)
         {
