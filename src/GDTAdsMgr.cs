@@ -33,7 +33,7 @@ public class GDTAdsMgr : Singleton<GDTAdsMgr>
 		appId = "YOUR_GDT_APP_ID";
 		bannerAdId = "YOUR_BANNER_AD_ID";
 		cubeAdId = "YOUR_CUBE_AD_ID";
-		interestitialId = "YOUR_CUBE_AD_ID";
+		interestitialId = "YOUR_INTERSTITIAL_AD_ID";
 		cubeAd_Height = "320";
 		delay = "120000";
 		// Off Android, these Java calls throw and the error is swallowed. mAndroidJavaObject then

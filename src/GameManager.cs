@@ -134,8 +134,11 @@ public class GameManager : Singleton<GameManager>
         currentBulletCount--;
 
         // The check waits one second so the final shot's hits can lower ObstacleCount before the
-        // run is judged.
-        StartCoroutine(isNoBullet());
+        // run is judged. Only the shot that empties the magazine starts it, so the run is judged once.
+        if (currentBulletCount == 0)
+        {
+            StartCoroutine(isNoBullet());
+        }
 
         UIManager.Instance.BulletUpdate(currentBulletCount, levelBulletCount);
     }
@@ -176,6 +179,7 @@ public class GameManager : Singleton<GameManager>
             // The best score is written to PlayerPrefs only when it is beaten.
             PlayerPrefs.SetInt(Const.MaxScore, maxScore);
             UIManager.Instance.TextUpdate(UIManager.Instance.maxScoreText, maxScore);
+            UIManager.Instance.TextUpdate(UIManager.Instance.gameOverBestScoreText, maxScore);
         }
     }
 

@@ -107,8 +107,8 @@ public class UIManager : Singleton<UIManager>
             {
                 currentStage.transform.GetChild(0).gameObject.SetActive(false);
             }
-            stageCountText.text = (index + 1).ToString();
         }
+        stageCountText.text = (index + 1).ToString();
     }
 
     public void PlayGame()
@@ -310,6 +310,8 @@ public class UIManager : Singleton<UIManager>
         addScoreText.transform.position = pos;
         addScoreText.color = currentColor;
         addScoreText.text = "+" + score.ToString();
+        // The previous popup's fade is killed so its completion cannot hide this one.
+        addScoreText.DOKill();
         addScoreText.DOColor(new Color(1, 1, 1, 0), 1).SetEase(Ease.InExpo).OnComplete(() =>
         {
             addScoreText.gameObject.SetActive(false);
@@ -332,7 +334,7 @@ public class UIManager : Singleton<UIManager>
     }
 
     /// <summary>
-    /// Hides the panel and stops every Countdown coroutine (each shot's bullet check may open it).
+    /// Hides the panel and stops UIManager's coroutines, so the Countdown cannot end the run.
     /// </summary>
     public void StopCountDown()
     {

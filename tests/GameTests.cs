@@ -164,6 +164,7 @@ public class GameTests : IDisposable
             ClearLevel();
         }
         Assert.True(Shown(UI.BossBox) && !Shown(UI.StageBox));
+        Assert.Equal("5", UI.stageCountText.text);
         Assert.Contains("boss 6/6", Scene.Status());
         Shoot(0);
         Assert.Contains("boss 5/6", Scene.Status());
@@ -179,7 +180,10 @@ public class GameTests : IDisposable
         Play();
         Shoot(0);
         Shoot(45, 7);
-        Run("wait 1");
+        // Judged once, a second after the last shot; the earlier shots' checks judge nothing.
+        Run("wait 0.5");
+        Assert.False(Shown(UI.GetRewardPanel));
+        Run("wait 0.5");
         Assert.Contains("timeText=5 | shown: playBox gamePanel StageCount StageBox GetRewardPanel", Scene.Status());
         Run("wait 6");
         Assert.Contains("gameOverScoreText=1 gameOverBestScoreText=1 | shown: menuPanel gameOverBox", Scene.Status());
@@ -259,7 +263,7 @@ public class GameTests : IDisposable
     {
         Application.platform = RuntimePlatform.Android;
         Launch();
-        Assert.Contains("currentActivity.SetGDTAdsArg(YOUR_GDT_APP_ID, YOUR_BANNER_AD_ID, YOUR_CUBE_AD_ID, YOUR_CUBE_AD_ID, 320, 120000)", output.ToString());
+        Assert.Contains("currentActivity.SetGDTAdsArg(YOUR_GDT_APP_ID, YOUR_BANNER_AD_ID, YOUR_CUBE_AD_ID, YOUR_INTERSTITIAL_AD_ID, 320, 120000)", output.ToString());
         Run("wait 10");
         Assert.Equal(2, output.ToString().Split("loadInterteristalAd").Length - 1);
     }

@@ -30,7 +30,7 @@ namespace DG.Tweening
     public class Tweener
     {
         internal static List<Tweener> active = new List<Tweener>();
-        readonly UnityEngine.Object target;
+        internal readonly UnityEngine.Object target;
         readonly float duration;
         readonly Action<float> apply;
         float elapsed;
@@ -120,6 +120,9 @@ namespace DG.Tweening
             }
             return new Tweener(target, duration, t => target.rotation = Quaternion.Euler(from + turn * t));
         }
+
+        // Stops the target's tweens where they stand, without their completion.
+        public static int DOKill(this Component target) => Tweener.active.RemoveAll(t => t.target == target);
 
         static float Shortest(float angle) => ((angle % 360) + 540) % 360 - 180;
 
