@@ -168,7 +168,6 @@ public class GameManager : Singleton<GameManager>
     {
         RemoveLevel();
         gameState = GameState.Start;
-        UIManager.Instance.ShowGameOver();
         // RemoveLevel also hides the gun, which PlayGame checks to re-enable it.
         PlayerController.Instance.ClearShootCount();
 
@@ -179,8 +178,9 @@ public class GameManager : Singleton<GameManager>
             // The best score is written to PlayerPrefs only when it is beaten.
             PlayerPrefs.SetInt(Const.MaxScore, maxScore);
             UIManager.Instance.TextUpdate(UIManager.Instance.maxScoreText, maxScore);
-            UIManager.Instance.TextUpdate(UIManager.Instance.gameOverBestScoreText, maxScore);
         }
+        // Shown after the best is updated, so a new best appears on the game-over box.
+        UIManager.Instance.ShowGameOver();
     }
 
     // 移除当前关口
