@@ -82,7 +82,7 @@ public class PlayerController : Singleton<PlayerController>
                     UnityToiOS.TouchShake();
                     if (gun == null)
                         return;
-                    GameObject bullet = (GameObject)Instantiate(bulletPrefab, bulletPos.position, transform.rotation, Camera.main.transform);
+                    GameObject bullet = Instantiate(bulletPrefab, bulletPos.position, transform.rotation, Camera.main.transform);
                     // From the third hit in a streak on, bullets show their "Effect" child,
                     // matching the fire effect started in AddShootCount.
                     if (continuousShoot >= 3)
@@ -117,7 +117,7 @@ public class PlayerController : Singleton<PlayerController>
                 UnityToiOS.TouchShake();
                 if (gun == null)
                     return;
-                GameObject bullet = (GameObject)Instantiate(bulletPrefab, bulletPos.position, transform.rotation, Camera.main.transform);
+                GameObject bullet = Instantiate(bulletPrefab, bulletPos.position, transform.rotation, Camera.main.transform);
                 if (continuousShoot >= 3)
                 {
                     if (bullet.transform.Find("Effect") == null)
