@@ -155,10 +155,10 @@ public class PlayerController : Singleton<PlayerController>
     /// </summary>
     void ShowSmokeEffect()
     {
-        Vector3 vector3 = transform.rotation.eulerAngles;
-        vector3.x = -vector3.z;
-        vector3.y = 90;
-        Instantiate(smokeEffect, bulletPos.position, Quaternion.Euler(vector3));
+        Vector3 euler = transform.rotation.eulerAngles;
+        euler.x = -euler.z;
+        euler.y = 90;
+        Instantiate(smokeEffect, bulletPos.position, Quaternion.Euler(euler));
     }
 
     void ShowFireEffect()
