@@ -164,23 +164,23 @@ public class UIManager : Singleton<UIManager>
         int childCount = BossHpCount.childCount;
         for (int i = 0; i < childCount; i++)
         {
-            GameObject currentBullet = BossHpCount.GetChild(i).gameObject;
+            GameObject currentHp = BossHpCount.GetChild(i).gameObject;
             if (i < all)
             {
-                currentBullet.SetActive(true);
+                currentHp.SetActive(true);
                 if (i < current)
                 {
-                    currentBullet.transform.GetChild(0).gameObject.SetActive(true);
+                    currentHp.transform.GetChild(0).gameObject.SetActive(true);
                     continue;
                 }
                 else
                 {
-                    currentBullet.transform.GetChild(0).gameObject.SetActive(false);
+                    currentHp.transform.GetChild(0).gameObject.SetActive(false);
                 }
             }
             else
             {
-                currentBullet.SetActive(false);
+                currentHp.SetActive(false);
             }
         }
     }
