@@ -304,11 +304,10 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     public void UpdateAddScore(Vector3 pos, int score)
     {
-        Color currentColor = new Color(1, 1, 1, 1);
         addScoreText.gameObject.SetActive(true);
         pos.z = transform.position.z;
         addScoreText.transform.position = pos;
-        addScoreText.color = currentColor;
+        addScoreText.color = Color.white;
         addScoreText.text = "+" + score.ToString();
         // The previous popup's fade is killed so its completion cannot hide this one.
         addScoreText.DOKill();

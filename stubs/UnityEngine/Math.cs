@@ -95,6 +95,8 @@ namespace UnityEngine
             this.a = a;
         }
 
+        public static Color white => new Color(1, 1, 1);
+
         public static Color Lerp(Color from, Color to, float t) => new Color(
             from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
     }
