@@ -137,14 +137,14 @@ public class GameManager : Singleton<GameManager>
         // run is judged. Only the shot that empties the magazine starts it, so the run is judged once.
         if (currentBulletCount == 0)
         {
-            StartCoroutine(isNoBullet());
+            StartCoroutine(CheckNoBullet());
         }
 
         UIManager.Instance.BulletUpdate(currentBulletCount, levelBulletCount);
     }
 
     // 延迟1秒后，没有子弹时且当前关口障碍物还有时显示复活面板或游戏结束
-    IEnumerator isNoBullet()
+    IEnumerator CheckNoBullet()
     {
         yield return new WaitForSeconds(1f);
         if (currentBulletCount == 0 && ObstacleCount > 0)
