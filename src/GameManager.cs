@@ -78,9 +78,9 @@ public class GameManager : Singleton<GameManager>
         // Only paths whose child Obstacle has type Positive are counted. Every path needs an
         // Obstacle child, or GetComponentInChildren gives null here.
         ObstacleCount = 0;
-        foreach (var item in currentLevel.paths)
+        foreach (var path in currentLevel.paths)
         {
-            if (item.GetComponentInChildren<Obstacle>().type == ObstacleType.Positive)
+            if (path.GetComponentInChildren<Obstacle>().type == ObstacleType.Positive)
             {
                 ObstacleCount++;
             }
